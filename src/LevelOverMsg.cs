@@ -37,8 +37,7 @@ public class LevelOverMsg : MonoBehaviour {
 
 	/// <summary>
 	/// Counts up the level gold in ten ticks, then the bonus in three, and only then adds both to
-	/// GoldCount. Integer division drops remainders on screen, e.g. 25 gold shows 2 per tick and
-	/// ends at 20.
+	/// GoldCount. The last tick of each count shows the exact amount.
 	/// </summary>
 	IEnumerator CountGold() {
 		// Get auido source
@@ -52,6 +51,7 @@ public class LevelOverMsg : MonoBehaviour {
 			for (int i = 0; i < 10; i++) {
 				// Increament current gold
 				CurrentGold += Steps;
+				if (i == 9) CurrentGold = GameManager.CurrentGoldCount;
 				// Play coin sound
 				aud.PlayOneShot (Coin);
 				yield return new WaitForSeconds (0.1f);
@@ -71,6 +71,7 @@ public class LevelOverMsg : MonoBehaviour {
 		for (int i = 0; i < 3; i++) {
 			// Increament current gold
 			CurrentGold += Steps;
+			if (i == 2) CurrentGold = ExtGold;
 			// Play coin sound
 			aud.PlayOneShot (Coin);
 			yield return new WaitForSeconds (0.1f);

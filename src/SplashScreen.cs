@@ -26,7 +26,7 @@ public class SplashScreen : MonoBehaviour {
 		// Check if first time played  = file not exists
 		if (System.IO.File.Exists(GameManager.GameFilePath) == false) {
 			// Set previous date
-			GameManager.FirstDate = GameManager.PrevDate = System.DateTime.Now.AddDays(-1);
+			GameManager.FirstDate = GameManager.PrevDate = GameManager.CurDate.AddDays(-1);
 			// Save game progress to file
 			GameManager.SaveGameProgress();
 		}
