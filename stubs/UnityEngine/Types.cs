@@ -75,7 +75,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began }
 
 	public struct Touch
 	{
@@ -115,8 +115,16 @@ namespace UnityEngine
 		const float Radius = 1.0f;
 
 		// The first enabled collider of a live object within Radius of the point
-		public static Collider2D OverlapPoint (Vector2 point) => Engine.scene.SelectMany (g => g.components.OfType<Collider2D> ())
-			.FirstOrDefault (c => c.enabled && System.Math.Pow (c.transform.position.x - point.x, 2) + System.Math.Pow (c.transform.position.y - point.y, 2) <= Radius * Radius);
+		public static Collider2D OverlapPoint (Vector2 point)
+		{
+			foreach (Collider2D c in Engine.scene.SelectMany (g => g.components.OfType<Collider2D> ()))
+			{
+				float dx = c.transform.position.x - point.x, dy = c.transform.position.y - point.y;
+				if (c.enabled && dx * dx + dy * dy <= Radius * Radius)
+					return c;
+			}
+			return null;
+		}
 	}
 
 	public static class Handheld
@@ -156,7 +164,6 @@ namespace UnityEngine
 		Dictionary<string, int> values = new Dictionary<string, int> ();
 
 		public void SetInteger (string name, int value) { values[name] = value; }
-		public int GetInteger (string name) => values.TryGetValue (name, out int value) ? value : 0;
 	}
 }
 
