@@ -167,6 +167,7 @@ namespace UnityEngine
 		{
 			Time.deltaTime = deltaTime;
 			Time.time += deltaTime;
+			var running = routines.ToList ();
 			foreach (MonoBehaviour b in scene.ToList ().SelectMany (g => g.components.OfType<MonoBehaviour> ().ToList ()))
 			{
 				if (!b || !b.enabled)
@@ -184,7 +185,8 @@ namespace UnityEngine
 					i.next += i.rate;
 					i.owner.Call (i.method);
 				}
-			foreach (var r in routines.ToList ())
+			// Those started in this frame resume from the next one
+			foreach (var r in running)
 			{
 				if (!r.owner)
 					routines.Remove (r);
