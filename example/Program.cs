@@ -152,5 +152,5 @@ public static class Program
 		Console.WriteLine ($"sound {AudioListener.volume}, music {GameObject.Find ("Music").GetComponent<AudioSource> ().volume}, vibrations {Handheld.vibrations}");
 	}
 
-	static string Label (string name) => GameObject.Find (name).GetComponentInChildren<Text> ().text;
+	public static string Label (string name) => GameObject.Find (name).GetComponentInChildren<Text> ().text;
 }

@@ -36,8 +36,6 @@ public class GameTests
 
 	static float Y (Ballon ballon) => ballon.transform.position.y;
 
-	static string Label (string name) => GameObject.Find (name).GetComponentInChildren<Text> ().text;
-
 	static Sprite Result () => GameObject.Find ("levelresult").GetComponent<Image> ().sprite;
 
 	static int Broken () => Enumerable.Range (1, 3).Count (i => GameObject.Find ("BallonEscaped" + i).GetComponent<Image> ().sprite == Program.Game.BrokenBallonSprite);
@@ -77,14 +75,14 @@ public class GameTests
 	{
 		GameManager.BombCount = 1;
 		Play (5);
-		Assert.Equal ("Level 5", Label ("txtLevel"));
+		Assert.Equal ("Level 5", Program.Label ("txtLevel"));
 		Assert.Equal (15, GameObject.Find ("BallonSpawnSlider").GetComponent<Slider> ().maxValue);
 		Assert.True (GameObject.Find ("BallonEscaped3"));
 		Assert.Null (GameObject.Find ("BallonEscaped4"));
 		Assert.Null (GameObject.Find ("BallonEscaped5"));
-		Assert.Equal ("3 3 1", $"{Label ("btnTime")} {Label ("btnLightning")} {Label ("btnBomb")}");
+		Assert.Equal ("3 3 1", $"{Program.Label ("btnTime")} {Program.Label ("btnLightning")} {Program.Label ("btnBomb")}");
 		Play (0);
-		Assert.Equal ("Level 1", Label ("txtLevel"));
+		Assert.Equal ("Level 1", Program.Label ("txtLevel"));
 		Assert.Equal (11, GameObject.Find ("BallonSpawnSlider").GetComponent<Slider> ().maxValue);
 	}
 
@@ -151,7 +149,7 @@ public class GameTests
 		Program.Press (Program.Game.ExplodeBomb);
 		Assert.True (red && !low);
 		Assert.Equal ((2, 2, 2), (GameManager.TimerCount, GameManager.LightningCount, GameManager.BombCount));
-		Assert.Equal ("2 2 2", $"{Label ("btnTime")} {Label ("btnLightning")} {Label ("btnBomb")}");
+		Assert.Equal ("2 2 2", $"{Program.Label ("btnTime")} {Program.Label ("btnLightning")} {Program.Label ("btnBomb")}");
 	}
 
 	[Fact]
