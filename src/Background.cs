@@ -58,7 +58,7 @@ public class Background: MonoBehaviour
 		GameManager.ScreenR = ScreenW - 0.75f;
 		CloudSpawnPosX = ScreenW + 2.0f;
 		LMargin = GameManager.ScreenL + 0.5f;
-		RMargin = GameManager.ScreenR + 0.5f;
+		RMargin = GameManager.ScreenR - 0.5f;
 		if (GameManager.CurrentLevel == 0)
 			GameManager.CurrentLevel = 1;
 		SetLevelParameters(GameManager.CurrentLevel);
@@ -324,7 +324,7 @@ public class Background: MonoBehaviour
 	}
 	IEnumerator SpawnTheBallons()
 	{
-		for (int i = 1; i < GameManager.MaxWaves; i++)
+		for (int i = 1; i <= GameManager.MaxWaves; i++)
 		{
 			float t = UnityEngine.Random.Range(GameManager.MinSpawnInterval, GameManager.MaxSpawnInterval);
 			yield return new WaitForSeconds(t);
@@ -383,7 +383,7 @@ public class Background: MonoBehaviour
 		Instantiate(LevelOverMsg, v, Quaternion.identity);
 		GetComponent<AudioSource>().Play();
 		GameObject.Find("LevelResultIcon").GetComponent<Animator>().SetInteger("state", 1);
-		GameManager.LevelStatus[GameManager.CurrentLevel - 1] = GameManager.MaxBallonsAllowedToEscape - GameManager.BallonsEscaped;
+		GameManager.LevelStatus[GameManager.CurrentLevel - 1] = Mathf.Max (GameManager.LevelStatus[GameManager.CurrentLevel - 1], GameManager.MaxBallonsAllowedToEscape - GameManager.BallonsEscaped);
 		if (GameManager.CurrentLevel != 60 && GameManager.LevelStatus[GameManager.CurrentLevel] < 0)
 			GameManager.LevelStatus[GameManager.CurrentLevel] = 0;
 		GameManager.SaveGameProgress();

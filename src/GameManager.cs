@@ -4,7 +4,7 @@ using System.IO;
 // Shared state of the game, kept between scenes
 public static class GameManager
 {
-	// Progress: -1 locked, else the lives left when the level was won
+	// Progress: -1 locked, else the most lives left in a win of the level
 	public static int[] LevelStatus = new int[60];
 	public static int TimerCount, LightningCount, BombCount, GoldCount;
 	public static float MusicVolume, SoundVolume;

@@ -152,10 +152,9 @@ public class GameTests
 		Assert.Equal ("2 2 2", $"{Program.Label ("btnTime")} {Program.Label ("btnLightning")} {Program.Label ("btnBomb")}");
 	}
 
-	[Fact]
-	public void PoppingEveryBallonWinsTheLevel ()
+	// Pops the highest balloon each frame until the level is won, through all the waves and the final ones
+	static void Win ()
 	{
-		Play (1);
 		bool msgSeen = false, msgGone = false, finalWaves = false;
 		for (int i = 0; i < 6000 && !GameManager.GameOver; i++)
 		{
@@ -171,10 +170,45 @@ public class GameTests
 		}
 		Assert.True (msgSeen && msgGone && finalWaves && GameManager.GameOver);
 		Assert.NotSame (Program.Game.LevelLostMsg, Result ());
+		Slider slider = GameObject.Find ("BallonSpawnSlider").GetComponent<Slider> ();
+		Assert.Equal (slider.maxValue, slider.value);
+	}
+
+	[Fact]
+	public void PoppingEveryBallonWinsTheLevel ()
+	{
+		Play (1);
+		Win ();
 		Assert.Equal ((3, 0), (GameManager.LevelStatus[0], GameManager.LevelStatus[1]));
+		// A replay won with an escape keeps the better result
+		Play (1);
+		Spawn (1, 0, 4.9f);
+		Program.Wait (0.1f);
+		Win ();
+		Assert.Equal ((3, 0, 1), (GameManager.LevelStatus[0], GameManager.LevelStatus[1], GameManager.BallonsEscaped));
 		GameManager.LevelStatus[0] = GameManager.LevelStatus[1] = -1;
 		GameManager.ReadGameProgress ();
 		Assert.Equal ((3, 0), (GameManager.LevelStatus[0], GameManager.LevelStatus[1]));
+	}
+
+	[Fact]
+	public void WavesSpawnInsideTheScreenEdges ()
+	{
+		Play (1);
+		// A wave each frame, bombed before any escapes
+		GameManager.MaxWaves = 300;
+		GameManager.MinSpawnInterval = GameManager.MaxSpawnInterval = 0;
+		float right = GameManager.ScreenL;
+		for (int i = 1; i < 300; i++)
+		{
+			if (i % 40 == 0)
+				Program.Press (Program.Game.ExplodeBomb);
+			else
+				Engine.Frame (0.02f);
+			right = Ballons ().Select (b => b.transform.position.x).Append (right).Max ();
+		}
+		// A balloon drifting right turns back a frame's move past ScreenR
+		Assert.InRange (right, 0, GameManager.ScreenR + 0.1f);
 	}
 
 	// The level-over message's text and GoldCount, frame by frame
