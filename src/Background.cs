@@ -31,7 +31,6 @@ public class Background: MonoBehaviour
 	int PrevBallonWithMaxSpeed = 0;
 	int PrevBallonWithCurvy = 0;
 	float PosX;
-	float PosY;
 	public GameObject Exp1;
 	public GameObject Exp2;
 	public GameObject CoinExp;
@@ -53,7 +52,7 @@ public class Background: MonoBehaviour
 		GameManager.BallonsEscaped = 0;
 		GameManager.WaveCount = 0;
 		GameManager.SpecialBallonTypeLBound = 5;
-		ScreenW = ((float)Screen.width / 2.0f) / ((float)Screen.height / 2.0f) * Camera.main.orthographicSize;
+		ScreenW = (Screen.width / 2.0f) / (Screen.height / 2.0f) * Camera.main.orthographicSize;
 		GameManager.ScreenL = -ScreenW + 0.75f;
 		GameManager.ScreenR = ScreenW - 0.75f;
 		CloudSpawnPosX = ScreenW + 2.0f;
@@ -78,7 +77,7 @@ public class Background: MonoBehaviour
 		StartCoroutine(SpawnTheBallons());
 		InvokeRepeating("SpawnClouds", 1.0f, 6.0f);
 		GameManager.GameLoadedTimes++;
-		GameObject.Find("btnTime").GetComponentInChildren<Text>().text = GameManager.TimerCount.ToString(); ;
+		GameObject.Find("btnTime").GetComponentInChildren<Text>().text = GameManager.TimerCount.ToString();
 		GameObject.Find("btnLightning").GetComponentInChildren<Text>().text = GameManager.LightningCount.ToString();
 		GameObject.Find("btnBomb").GetComponentInChildren<Text>().text = GameManager.BombCount.ToString();
 	}
@@ -123,15 +122,14 @@ public class Background: MonoBehaviour
 			{
 				case 5:
 					GameManager.CurrentGoldCount += 5;
-					GameObject NoOfCoin = Instantiate(CoinExp, obj.transform.position, Quaternion.identity) as GameObject;
-					Destroy(NoOfCoin, 2.0f);
+					Destroy(Instantiate(CoinExp, obj.transform.position, Quaternion.identity), 2.0f);
 					break;
 				case 6:
 					GameManager.BallonKilled = true;
 					Instantiate(BrokenRedBallon, obj.transform.position, Quaternion.identity);
 					break;
 				case 8:
-					GameObject br = Instantiate(Ballon, obj.transform.position, Quaternion.identity) as GameObject;
+					GameObject br = Instantiate(Ballon, obj.transform.position, Quaternion.identity);
 					br.GetComponent<Animator>().SetInteger("state", 21);
 					br.GetComponent<Ballon>().SetParameters(21, 6.0f, -1.0f);
 					break;
@@ -299,7 +297,7 @@ public class Background: MonoBehaviour
 	}
 	public void ExplodeLightning()
 	{
-		GameManager.LightningCount--; ;
+		GameManager.LightningCount--;
 		Destroy(Instantiate(Lightning, new Vector3(0, 0, 0), Quaternion.identity), 2.0f);
 		GameObject[] bal = GameObject.FindGameObjectsWithTag("Ballon");
 		foreach (GameObject ball in bal)
@@ -318,7 +316,7 @@ public class Background: MonoBehaviour
 	}
 	void SpawnABallon(Vector3 position, int BallonType, float Speed, float Direction)
 	{
-		GameObject br = Instantiate(Ballon, position, Quaternion.identity) as GameObject;
+		GameObject br = Instantiate(Ballon, position, Quaternion.identity);
 		br.GetComponent<Animator>().SetInteger("state", BallonType);
 		br.GetComponent<Ballon>().SetParameters(BallonType, Speed, Direction);
 	}
@@ -383,8 +381,8 @@ public class Background: MonoBehaviour
 		Instantiate(LevelOverMsg, v, Quaternion.identity);
 		GetComponent<AudioSource>().Play();
 		GameObject.Find("LevelResultIcon").GetComponent<Animator>().SetInteger("state", 1);
-		GameManager.LevelStatus[GameManager.CurrentLevel - 1] = Mathf.Max (GameManager.LevelStatus[GameManager.CurrentLevel - 1], GameManager.MaxBallonsAllowedToEscape - GameManager.BallonsEscaped);
-		if (GameManager.CurrentLevel != 60 && GameManager.LevelStatus[GameManager.CurrentLevel] < 0)
+		GameManager.LevelStatus[GameManager.CurrentLevel - 1] = Mathf.Max(GameManager.LevelStatus[GameManager.CurrentLevel - 1], GameManager.MaxBallonsAllowedToEscape - GameManager.BallonsEscaped);
+		if (GameManager.CurrentLevel != GameManager.TotalLevel && GameManager.LevelStatus[GameManager.CurrentLevel] < 0)
 			GameManager.LevelStatus[GameManager.CurrentLevel] = 0;
 		GameManager.SaveGameProgress();
 	}
