@@ -6,7 +6,7 @@ public class SplashScreen : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// Defaults are set before the file is read, so saved progress overrides them.
-		for(int i = 0 ; i < 60; i++) {
+		for(int i = 0 ; i < GameManager.LevelStatus.Length; i++) {
 			GameManager.LevelStatus[i] = -1;
 		}
 
@@ -39,19 +39,19 @@ public class SplashScreen : MonoBehaviour {
 	IEnumerator LoadMenu() {
 		yield return new WaitForSeconds (0.75f);
 		// Find the number of days since play 
-		int dtdiff = (GameManager.CurDate - GameManager.FirstDate).Days;
+		int daysSinceFirst = (GameManager.CurDate - GameManager.FirstDate).Days;
 		// Find days after last get days reward
-		int dtdiff2 = (GameManager.CurDate - GameManager.PrevDate).Days;
-		GameManager.GoldDay = dtdiff;
+		int daysSincePrev = (GameManager.CurDate - GameManager.PrevDate).Days;
+		GameManager.GoldDay = daysSinceFirst;
 
 		// If a day was skipped , start from day 1 again
-		if (dtdiff < 1 || dtdiff2 > 1) {
+		if (daysSinceFirst < 1 || daysSincePrev > 1) {
 			GameManager.GoldDay = 1;
 			GameManager.FirstDate = System.DateTime.Now.AddDays(-1);
 		}
 
 		// If the player played the same day , set the reward day to 0
-		if (dtdiff2 == 0)
+		if (daysSincePrev == 0)
 			GameManager.GoldDay = 0;
 
 		// Cap the reward day at 5
