@@ -45,7 +45,6 @@ public class LevelOverMsg : MonoBehaviour {
 		// Calculate number of steps
 		int Steps = GameManager.CurrentGoldCount / 10;
 		int CurrentGold = 0;
-		string s = GameManager.GoldCount.ToString () + " + ";
 		// With zero level gold the first count-up is skipped entirely.
 		if (GameManager.CurrentGoldCount > 0) {
 			for (int i = 0; i < 10; i++) {
@@ -67,7 +66,7 @@ public class LevelOverMsg : MonoBehaviour {
 		// Count extra gold
 		Steps = ExtGold / 3;
 		CurrentGold = 0;
-		s = GameManager.GoldCount.ToString () + " + " + GameManager.CurrentGoldCount.ToString () + " + ";
+		string s = GameManager.GoldCount.ToString () + " + " + GameManager.CurrentGoldCount.ToString () + " + ";
 		for (int i = 0; i < 3; i++) {
 			// Increament current gold
 			CurrentGold += Steps;
