@@ -148,7 +148,7 @@ public static class Program
 		if (result)
 			Console.WriteLine ($"level over: {result.transform.parent.gameObject.GetComponentInChildren<Text> ().text}, {(result.GetComponent<Image> ().sprite == Game.LevelLostMsg ? "lost" : "won")}");
 		int level = GameManager.CurrentLevel;
-		Console.WriteLine ($"level gold {GameManager.CurrentGoldCount}, gold {GameManager.GoldCount}, escaped {GameManager.BallonsEscaped}, game over {GameManager.GameOver}, level status {GameManager.LevelStatus[level - 1]}, next {(level < 60 ? GameManager.LevelStatus[level] : -1)}");
+		Console.WriteLine ($"level gold {GameManager.CurrentGoldCount}, gold {GameManager.GoldCount}, escaped {GameManager.BallonsEscaped}, game over {GameManager.GameOver}, level status {GameManager.LevelStatus[level - 1]}, next {(level < GameManager.LevelStatus.Length ? GameManager.LevelStatus[level] : -1)}");
 		Console.WriteLine ($"sound {AudioListener.volume}, music {GameObject.Find ("Music").GetComponent<AudioSource> ().volume}, vibrations {Handheld.vibrations}");
 	}
 
